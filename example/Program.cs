@@ -1,6 +1,7 @@
 // The start: does Unity's part and the player's. It builds the scenes in code, as the scene files
 // would, opens SelectLevel, plays the actions given as arguments and prints what the screen shows.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -42,7 +43,7 @@ public static class Program
         SelectLevelScene select = SelectLevelScene.instance;
         if (xy.Length == 2)
         {
-            Input.mousePosition = new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0f);
+            Input.mousePosition = new Vector3(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture), 0f);
             Input.mouseButtonUp = true;
             Engine.Frame();
             Input.mouseButtonUp = false;

@@ -256,6 +256,7 @@ public class JobTests
         Shoot(Cell(9, 8) + new Vector3(0.5f, 0f, 0f));
         Assert.Equal(GameManager.STATE.STATE_LOSE_WIN, GameManager.m_state);
         Assert.True(GuiManager.instance.m_PanelWin.activeSelf);
+        Assert.Equal(0, LevelManager.m_CountBallNeedDestroy);
         int star = ScoreControl.m_StartLevel.NUM[500];
         Assert.InRange(star, 1, 3);
         Assert.Equal(star.ToString(), GuiManager.instance.m_TextStar.text);
