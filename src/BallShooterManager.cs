@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -55,9 +56,10 @@ public class BallShooterManager : MonoBehaviour
     /// </summary>
     public void CheckAllBallWillShootMarkInBoard()
     {
+        List<int> alive = LevelManager.instance.getListIntNumberAlive();
         foreach (Ball ball in new Ball[] { m_BallCurrent, m_BallNext })
         {
-            if (ball.m_State == Ball.BALL_STATE.SATE_WATITING_SHOOT && !LevelManager.instance.getListIntNumberAlive().Contains(ball.m_numBer))
+            if (ball.m_State == Ball.BALL_STATE.SATE_WATITING_SHOOT && !alive.Contains(ball.m_numBer))
                 ball.initRandom();
         }
     }
