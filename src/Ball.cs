@@ -212,7 +212,10 @@ public class Ball : MonoBehaviour
 				this.m_isNeedNeibounghNextUpdate = true;
 				Utility.instance.Rotate1(base.transform.position, collision.relativeVelocity);
 				LevelManager.instance.setRowColWhenCollider(this, component);
-				this.m_particleMove.SetParticleState(false, -1, -1f);
+				if (this.m_particleMove != null)
+				{
+					this.m_particleMove.SetParticleState(false, -1, -1f);
+				}
 			}
 			else
 			{

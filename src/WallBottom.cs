@@ -99,7 +99,7 @@ public class WallBottom : MonoBehaviour {
                
                 ball.m_State = Ball.BALL_STATE.STATE_DROP;
                 ball.m_SpriteRenderer.sortingOrder = 5;
-                gameObject.transform.SetParent(null);
+                other.gameObject.transform.SetParent(null);
 
                 // Win is checked after every drop; otherwise the state moves on to adding a ball
                 // to the centre.
