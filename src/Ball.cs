@@ -24,13 +24,13 @@ public class Ball : MonoBehaviour
 
 	public int m_numBer;
 
-	private Rigidbody2D m_Rigibody2D;
+	private Rigidbody2D m_Rigidbody2D;
 
 	public int m_row;
 
 	public int m_col;
 
-	private bool m_isNeedNeibounghNextUpdate;
+	private bool m_isNeedNeighbourNextUpdate;
 
 	public PhysicsMaterial2D m_physicMaterialDrop;
 
@@ -66,15 +66,15 @@ public class Ball : MonoBehaviour
 				// Every bird ball reuses sprite index 10 as its base sprite.
 				this.m_SpriteRenderer.sprite = SpriteManager.instance.m_BallSpriteStyle1[10];
 			}
-			if (this.m_Rigibody2D == null)
+			if (this.m_Rigidbody2D == null)
 			{
-				this.m_Rigibody2D = base.GetComponent<Rigidbody2D>();
+				this.m_Rigidbody2D = base.GetComponent<Rigidbody2D>();
 			}
-			this.m_Rigibody2D.isKinematic = isKinematic;
+			this.m_Rigidbody2D.isKinematic = isKinematic;
 		}
 		this.m_col = col;
 		this.m_row = row;
-		this.m_isNeedNeibounghNextUpdate = false;
+		this.m_isNeedNeighbourNextUpdate = false;
 		if (this.m_particleMove != null)
 		{
 			this.m_particleMove.SetParticleState(false, -1, -1f);
@@ -94,11 +94,11 @@ public class Ball : MonoBehaviour
 		{
 			this.m_SpriteRenderer.sprite = SpriteManager.instance.m_BallSpriteStyle1[randomIntBallInList - 1];
 		}
-		if (this.m_Rigibody2D == null)
+		if (this.m_Rigidbody2D == null)
 		{
-			this.m_Rigibody2D = base.GetComponent<Rigidbody2D>();
+			this.m_Rigidbody2D = base.GetComponent<Rigidbody2D>();
 		}
-		this.m_Rigibody2D.isKinematic = false;
+		this.m_Rigidbody2D.isKinematic = false;
 		this.m_col = 0;
 		this.m_row = 0;
 		if (this.m_particleMove != null)
@@ -109,18 +109,18 @@ public class Ball : MonoBehaviour
 
 	private void Start()
 	{
-		this.m_Rigibody2D = base.GetComponent<Rigidbody2D>();
+		this.m_Rigidbody2D = base.GetComponent<Rigidbody2D>();
 	}
 
 	private void Update()
 	{
 		// Matching runs one frame after the hit, once the ball has stopped and been reparented to
 		// the grid.
-		if (this.m_isNeedNeibounghNextUpdate)
+		if (this.m_isNeedNeighbourNextUpdate)
 		{
 			LevelManager.instance.SetPosBallInArrayGrid(this);
-			this.m_isNeedNeibounghNextUpdate = false;
-			this.DestroyAllNeighboard();
+			this.m_isNeedNeighbourNextUpdate = false;
+			this.DestroyAllNeighbours();
 			if (LevelManager.instance.checkWin())
 			{
 				GuiManager.instance.setWinLose(true);
@@ -147,15 +147,15 @@ public class Ball : MonoBehaviour
 			this.m_particleMove.SetParticleState(true, 400, -1f);
 			this.changeColor();
 		}
-		this.m_Rigibody2D.velocity = new Vector2(this.m_Speed * direction.x, this.m_Speed * direction.y);
+		this.m_Rigidbody2D.velocity = new Vector2(this.m_Speed * direction.x, this.m_Speed * direction.y);
 		this.m_State = Ball.BALL_STATE.STATE_MOVE;
 		this.m_SpriteRenderer.sortingOrder = 10;
 	}
 
 	public void stopMove()
 	{
-		this.m_Rigibody2D.velocity = new Vector2(0f, 0f);
-		this.m_Rigibody2D.isKinematic = true;
+		this.m_Rigidbody2D.velocity = new Vector2(0f, 0f);
+		this.m_Rigidbody2D.isKinematic = true;
 	}
 
 	private void OnCollisionEnter2D(Collision2D collision)
@@ -189,16 +189,16 @@ public class Ball : MonoBehaviour
 			{
 				base.gameObject.layer = LayerMask.NameToLayer("Bubble");
 			}
-			Ball component = collision.transform.GetComponent<Ball>();
+			Ball ballHit = collision.transform.GetComponent<Ball>();
 			// Touching a Box moves it to BubbleDrop and makes this ball dynamic again, so the
 			// kinematic check below returns.
 			if (collision.gameObject.layer == LayerMask.NameToLayer("Box"))
 			{
 				collision.gameObject.layer = LayerMask.NameToLayer("BubbleDrop");
-				this.m_Rigibody2D.isKinematic = false;
+				this.m_Rigidbody2D.isKinematic = false;
 			}
 			// Walls and non-ball objects never stop the ball; it keeps bouncing.
-			if (component == null || this.m_Rigibody2D.isKinematic)
+			if (ballHit == null || this.m_Rigidbody2D.isKinematic)
 			{
 				return;
 			}
@@ -209,9 +209,9 @@ public class Ball : MonoBehaviour
 			// grid cell and a count.
 			if (GameManager.m_state == GameManager.STATE.STATE_MOVE_APTER_SHOOT)
 			{
-				this.m_isNeedNeibounghNextUpdate = true;
+				this.m_isNeedNeighbourNextUpdate = true;
 				Utility.instance.Rotate1(base.transform.position, collision.relativeVelocity);
-				LevelManager.instance.setRowColWhenCollider(this, component);
+				LevelManager.instance.setRowColWhenCollider(this, ballHit);
 				if (this.m_particleMove != null)
 				{
 					this.m_particleMove.SetParticleState(false, -1, -1f);
@@ -219,8 +219,8 @@ public class Ball : MonoBehaviour
 			}
 			else
 			{
-				this.m_isNeedNeibounghNextUpdate = false;
-				LevelManager.instance.setRowColWhenCollider(this, component);
+				this.m_isNeedNeighbourNextUpdate = false;
+				LevelManager.instance.setRowColWhenCollider(this, ballHit);
 				LevelEffect.m_CountBubbleShootAndCollider++;
 			}
 		}
@@ -236,9 +236,9 @@ public class Ball : MonoBehaviour
 		}
 	}
 
-	private void DestroyAllNeighboard()
+	private void DestroyAllNeighbours()
 	{
-		this.m_isNeedNeibounghNextUpdate = false;
+		this.m_isNeedNeighbourNextUpdate = false;
 		// Row or column 0 is treated as not yet placed, so no matching happens there.
 		if (this.m_row != 0 && this.m_col != 0)
 		{
@@ -269,11 +269,11 @@ public class Ball : MonoBehaviour
 	public void setAnimPushDestroy()
 	{
 		base.GetComponent<CircleCollider2D>().enabled = true;
-		this.m_Rigibody2D.isKinematic = false;
+		this.m_Rigidbody2D.isKinematic = false;
 		base.gameObject.layer = LayerMask.NameToLayer("BubbleDrop");
-		this.m_Rigibody2D.gravityScale = UnityEngine.Random.Range(1.3f, 1.6f);
-		this.m_Rigibody2D.velocity = new Vector2(UnityEngine.Random.Range(-4f, 4f), UnityEngine.Random.Range(6f, 8f));
-		this.m_Rigibody2D.sharedMaterial = this.m_physicMaterialDrop;
+		this.m_Rigidbody2D.gravityScale = UnityEngine.Random.Range(1.3f, 1.6f);
+		this.m_Rigidbody2D.velocity = new Vector2(UnityEngine.Random.Range(-4f, 4f), UnityEngine.Random.Range(6f, 8f));
+		this.m_Rigidbody2D.sharedMaterial = this.m_physicMaterialDrop;
 		this.m_State = Ball.BALL_STATE.STATE_DROP;
 		this.m_SpriteRenderer.sortingOrder = 6;
 		if (this.m_particleMove != null)
@@ -287,11 +287,11 @@ public class Ball : MonoBehaviour
 	{
 		base.gameObject.layer = LayerMask.NameToLayer("BubbleDrop");
 		this.m_SpriteRenderer.sortingOrder = 6;
-		this.m_Rigibody2D.sharedMaterial = this.m_physicMaterialDrop;
-		this.m_Rigibody2D.gravityScale = UnityEngine.Random.Range(1.3f, 1.6f);
+		this.m_Rigidbody2D.sharedMaterial = this.m_physicMaterialDrop;
+		this.m_Rigidbody2D.gravityScale = UnityEngine.Random.Range(1.3f, 1.6f);
 		// Halves horizontal speed and divides vertical by 2.7 so a ball reaching the bottom loses
 		// most of its momentum.
-		this.m_Rigibody2D.velocity = new Vector2(this.m_Rigibody2D.velocity.x / 2f, this.m_Rigibody2D.velocity.y / 2.7f);
+		this.m_Rigidbody2D.velocity = new Vector2(this.m_Rigidbody2D.velocity.x / 2f, this.m_Rigidbody2D.velocity.y / 2.7f);
 	}
 
 	private void MoveCompletedAll(object obj)
