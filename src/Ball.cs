@@ -242,23 +242,23 @@ public class Ball : MonoBehaviour
 		// Row or column 0 is treated as not yet placed, so no matching happens there.
 		if (this.m_row != 0 && this.m_col != 0)
 		{
-			LevelManager.instance.GetListAllBallNeighbought(LevelManager.instance.m_CellGridArray[this.m_row, this.m_col], true, true);
+			LevelManager.instance.GetListAllBallNeighbours(LevelManager.instance.m_CellGridArray[this.m_row, this.m_col], true, true);
 			// Three or more connected same-colour cells clear; fewer only play the stick sound.
-			if (LevelManager.instance.getCountListNeibought() >= 3)
+			if (LevelManager.instance.getCountListNeighbours() >= 3)
 			{
 				SoundEngine.instance.PlayOneShotRandomAudioSource(SoundEngine.instance.m_Destroy);
 				LevelManager.instance.DestroyBallMatch();
-				LevelManager.instance.Cleanm_arrayListCellTempOrgine();
+				LevelManager.instance.CleanListCellTemp();
 			}
 			else
 			{
 				SoundEngine.instance.PlayOneShotRandomAudioSource(SoundEngine.instance.m_Stick);
 			}
-			LevelManager.instance.Cleanm_arrayListCellTempOrgine();
+			LevelManager.instance.CleanListCellTemp();
 			// After any clear, balls no longer attached are dropped, then the temporary cell list
 			// is cleared again.
 			LevelManager.instance.clearAllBallAlone();
-			LevelManager.instance.Cleanm_arrayListCellTempOrgine();
+			LevelManager.instance.CleanListCellTemp();
 		}
 	}
 

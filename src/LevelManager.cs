@@ -33,7 +33,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public Ball m_BallCore;
 
-    private List<CellGrid> m_arrayListCellTempOrgine = new List<CellGrid>();
+    private List<CellGrid> m_listCellTemp = new List<CellGrid>();
 
     /// <summary>
     /// Reads Resources/Levels/level{n}.txt: rows of numbers, centred on the centre cell, whose own
@@ -124,7 +124,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void setRowColWhenCollider(Ball ball, Ball ballHit)
     {
-        List<int[]> list = getListCellNeighbought(ballHit.m_row, ballHit.m_col);
+        List<int[]> list = getListCellNeighbours(ballHit.m_row, ballHit.m_col);
         TypeInfoCell[] arrayCell = new TypeInfoCell[list.Count];
         for (int i = 0; i < list.Count; ++i)
         {
@@ -140,7 +140,7 @@ public class LevelManager : MonoBehaviour
     /// <summary>
     /// The cells around (row, col) that lie in the grid, each as { row, col }.
     /// </summary>
-    private List<int[]> getListCellNeighbought(int row, int col)
+    private List<int[]> getListCellNeighbours(int row, int col)
     {
         int side = row % 2 == 0 ? 1 : -1;
         int[] rows = { row, row, row - 1, row - 1, row + 1, row + 1 };
@@ -156,39 +156,39 @@ public class LevelManager : MonoBehaviour
 
     /// <summary>
     /// Adds the cell and every cell whose ball is joined to it, through balls of its number only when
-    /// isSameColor, to m_arrayListCellTempOrgine, marking them; isBegin clears the list first.
+    /// isSameColor, to m_listCellTemp, marking them; isBegin clears the list first.
     /// </summary>
-    public void GetListAllBallNeighbought(CellGrid cell, bool isSameColor, bool isBegin)
+    public void GetListAllBallNeighbours(CellGrid cell, bool isSameColor, bool isBegin)
     {
         if (isBegin)
-            Cleanm_arrayListCellTempOrgine();
+            CleanListCellTemp();
         cell.m_isCheck = true;
-        m_arrayListCellTempOrgine.Add(cell);
+        m_listCellTemp.Add(cell);
         Ball ball = cell.m_objectBall;
-        foreach (int[] rowCol in getListCellNeighbought(ball.m_row, ball.m_col))
+        foreach (int[] rowCol in getListCellNeighbours(ball.m_row, ball.m_col))
         {
             CellGrid next = m_CellGridArray[rowCol[0], rowCol[1]];
             if (!next.m_isCheck && next.m_objectBall != null && (!isSameColor || next.m_objectBall.m_numBer == ball.m_numBer))
-                GetListAllBallNeighbought(next, isSameColor, false);
+                GetListAllBallNeighbours(next, isSameColor, false);
         }
     }
 
-    public int getCountListNeibought()
+    public int getCountListNeighbours()
     {
-        return m_arrayListCellTempOrgine.Count;
+        return m_listCellTemp.Count;
     }
 
     public void DestroyBallMatch()
     {
-        foreach (CellGrid cell in m_arrayListCellTempOrgine)
+        foreach (CellGrid cell in m_listCellTemp)
             DestroyABall(cell.m_objectBall);
     }
 
-    public void Cleanm_arrayListCellTempOrgine()
+    public void CleanListCellTemp()
     {
-        foreach (CellGrid cell in m_arrayListCellTempOrgine)
+        foreach (CellGrid cell in m_listCellTemp)
             cell.m_isCheck = false;
-        m_arrayListCellTempOrgine.Clear();
+        m_listCellTemp.Clear();
     }
 
     /// <summary>
@@ -196,7 +196,7 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public void clearAllBallAlone()
     {
-        GetListAllBallNeighbought(m_CellGridArray[m_BallCore.m_row, m_BallCore.m_col], false, true);
+        GetListAllBallNeighbours(m_CellGridArray[m_BallCore.m_row, m_BallCore.m_col], false, true);
         foreach (CellGrid cell in m_CellGridArray)
         {
             if (cell != null && cell.m_objectBall != null && !cell.m_isCheck)
