@@ -39,14 +39,14 @@ public class GuiManager : MonoBehaviour
             return;
         }
         int star = 1;
-        if (ScoreControl.m_CurrentScore >= ScoreControl.m_MaxScore3Start)
+        if (ScoreControl.m_CurrentScore >= ScoreControl.m_MaxScore3Star)
             star = 3;
-        else if (ScoreControl.m_CurrentScore * 3 >= ScoreControl.m_MaxScore3Start * 2)
+        else if (ScoreControl.m_CurrentScore * 3 >= ScoreControl.m_MaxScore3Star * 2)
             star = 2;
         SoundEngine.instance.PlayOneShot(SoundEngine.instance.m_Win);
         m_TextStar.text = star.ToString();
         m_PanelWin.SetActive(true);
-        ScoreControl.m_StartLevel.NUM[ScoreControl.m_LevelCurrent] = star;
+        ScoreControl.m_StarLevel.NUM[ScoreControl.m_LevelCurrent] = star;
         if (ScoreControl.m_LevelUnlock.NUM <= ScoreControl.m_LevelCurrent)
             ScoreControl.m_LevelUnlock.NUM = ScoreControl.m_LevelCurrent + 1;
         ScoreControl.saveGame();
@@ -60,6 +60,6 @@ public class GuiManager : MonoBehaviour
 
     public void updateSlider()
     {
-        m_Slider.value = (float)ScoreControl.m_CurrentScore / ScoreControl.m_MaxScore3Start;
+        m_Slider.value = (float)ScoreControl.m_CurrentScore / ScoreControl.m_MaxScore3Star;
     }
 }

@@ -2,10 +2,10 @@ using UnityEngine;
 public class ScoreControl : MonoBehaviour
 {
     public static SuperInt m_LevelUnlock;
-    public static SuperArrayInt m_StartLevel;
+    public static SuperArrayInt m_StarLevel;
     public static int m_LevelCurrent;
     public static int m_CurrentScore;
-    public static int m_MaxScore3Start;
+    public static int m_MaxScore3Star;
 
     void Start () {
 	
@@ -20,7 +20,7 @@ public class ScoreControl : MonoBehaviour
     public static void saveGame()
     {
         m_LevelUnlock.Save();
-        m_StartLevel.Save(-1);
+        m_StarLevel.Save(-1);
 
     }
 
@@ -31,15 +31,15 @@ public class ScoreControl : MonoBehaviour
     public static void loadGame()
     {
         m_LevelUnlock = new SuperInt(1, "UNBLOCK");
-        m_StartLevel = new SuperArrayInt(600, 1, "STAR_ARRAY");
+        m_StarLevel = new SuperArrayInt(600, 1, "STAR_ARRAY");
         m_LevelUnlock.Load();
-        m_StartLevel.Load();
+        m_StarLevel.Load();
     }
 
     public static void initScoreLevel(int bubble)
     {
         m_CurrentScore = 0;
         // Three-star target is 400 points per bubble, e.g. 30 bubbles gives 12000.
-        m_MaxScore3Start = bubble * 400;
+        m_MaxScore3Star = bubble * 400;
     }
 }

@@ -96,7 +96,7 @@ public class SelectLevelScene : MonoBehaviour {
             // value.
             if (m_panelMap1.m_buttonArray[i].m_level < ScoreControl.m_LevelUnlock.NUM )
             {
-                m_panelMap1.m_buttonArray[i].m_Image.sprite = m_SpriteArray[ScoreControl.m_StartLevel.NUM[m_panelMap1.m_buttonArray[i].m_level]];
+                m_panelMap1.m_buttonArray[i].m_Image.sprite = m_SpriteArray[ScoreControl.m_StarLevel.NUM[m_panelMap1.m_buttonArray[i].m_level]];
                 m_panelMap1.m_buttonArray[i].gameObject.GetComponent<Button>().interactable = true;
             }else if (m_panelMap1.m_buttonArray[i].m_level == ScoreControl.m_LevelUnlock.NUM)
             {

@@ -113,14 +113,14 @@ public class JobTests
     public void ProgressSavedIsReadAgainInANewRun()
     {
         ScoreControl.m_LevelUnlock.NUM = 45;
-        ScoreControl.m_StartLevel.NUM[41] = 3;
-        ScoreControl.m_StartLevel.NUM[44] = 2;
+        ScoreControl.m_StarLevel.NUM[41] = 3;
+        ScoreControl.m_StarLevel.NUM[44] = 2;
         ScoreControl.saveGame();
         string copy = Path.GetTempFileName();
         File.Copy(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE"), copy, true);
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", copy);
         ScoreControl.m_LevelUnlock = null;
-        ScoreControl.m_StartLevel = null;
+        ScoreControl.m_StarLevel = null;
         Program.Start();
         Assert.Equal("3/21", SelectLevelScene.instance.m_TextPage.text);
         Assert.Equal(new[] { 3, 1, 1, 2, 0, 4 }, Buttons.Take(6).Select(Sprite));
@@ -135,7 +135,7 @@ public class JobTests
         string[] rows = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Levels", "level1.txt"));
         int count = rows.SelectMany(r => r.Split(' ')).Count(n => n != "0");
         Assert.Equal(count, Numbers.Length - 1);
-        Assert.Equal(400 * count, ScoreControl.m_MaxScore3Start);
+        Assert.Equal(400 * count, ScoreControl.m_MaxScore3Star);
         Assert.Same(Level.m_BallCore, At(8, 8));
         Ball bird = At(7, 7), copy = At(7, 9);
         Assert.Equal((11, 10), (bird.m_numBer, copy.m_numBer));
@@ -194,7 +194,7 @@ public class JobTests
         Frames(100);
         Assert.All(balls, b => Assert.True(b == null && b.m_ScoreEffect.activeSelf && !b.m_SpriteRenderer.enabled));
         Assert.Equal(ScoreControl.m_CurrentScore, balls.Sum(b => int.Parse(b.m_ScoreEffect.GetComponent<Animator>().playedState.Substring(14))));
-        Assert.Equal((float)ScoreControl.m_CurrentScore / ScoreControl.m_MaxScore3Start, GuiManager.instance.m_Slider.value, 3);
+        Assert.Equal((float)ScoreControl.m_CurrentScore / ScoreControl.m_MaxScore3Star, GuiManager.instance.m_Slider.value, 3);
     }
 
     [Fact]
@@ -257,7 +257,7 @@ public class JobTests
         Assert.Equal(GameManager.STATE.STATE_LOSE_WIN, GameManager.m_state);
         Assert.True(GuiManager.instance.m_PanelWin.activeSelf);
         Assert.Equal(0, LevelManager.m_CountBallNeedDestroy);
-        int star = ScoreControl.m_StartLevel.NUM[500];
+        int star = ScoreControl.m_StarLevel.NUM[500];
         Assert.InRange(star, 1, 3);
         Assert.Equal(star.ToString(), GuiManager.instance.m_TextStar.text);
         Assert.Equal(501, ScoreControl.m_LevelUnlock.NUM);
