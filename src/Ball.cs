@@ -210,7 +210,7 @@ public class Ball : MonoBehaviour
 			if (GameManager.m_state == GameManager.STATE.STATE_MOVE_APTER_SHOOT)
 			{
 				this.m_isNeedNeighbourNextUpdate = true;
-				Utility.instance.Rotate1(base.transform.position, collision.relativeVelocity);
+				Utility.instance.RotateByHit(base.transform.position, collision.relativeVelocity);
 				LevelManager.instance.setRowColWhenCollider(this, ballHit);
 				if (this.m_particleMove != null)
 				{

@@ -34,7 +34,7 @@ public class Utility : MonoBehaviour {
         addForce = true;
     }
 
-    public void Rotate1(Vector3 _ballPos,Vector3 direction)
+    public void RotateByHit(Vector3 _ballPos,Vector3 direction)
     {
         // Both vectors are normalised, so c is at most 2 long. For a equal to b along x, c is
         // (2,0), the angle is 90, and at distance 5 it becomes 45.
