@@ -22,8 +22,7 @@ public class BallBird : MonoBehaviour
 	{
 		// Bird ball numbers start at 11, so subtracting 11 maps the first bird to sprite index 0.
 		this.m_Renderer.sprite = SpriteManager.instance.m_BirdSpriteStyle1[base.gameObject.transform.parent.GetComponent<Ball>().m_numBer - 11];
-		int num = UnityEngine.Random.Range(1, 3);
-		if (num == 2)
+		if (UnityEngine.Random.Range(1, 3) == 2)
 		{
 			// Range(1, 3) excludes 3, so about half the birds are mirrored; the mirror also
 			// decides which side they fly to.
@@ -34,30 +33,30 @@ public class BallBird : MonoBehaviour
 	public void setFlyBird()
 	{
 		base.gameObject.transform.parent.GetComponent<Collider2D>().isTrigger = false;
-		int numBer = base.gameObject.transform.parent.GetComponent<Ball>().m_numBer;
+		int number = base.gameObject.transform.parent.GetComponent<Ball>().m_numBer;
 		// Clearing the parent's number before unparenting means the ball is no longer treated as a
 		// bird.
 		base.gameObject.transform.parent.GetComponent<Ball>().m_numBer = 0;
 		base.gameObject.transform.SetParent(null);
 		this.m_Anim.enabled = true;
-		this.m_Anim.Play("Anim" + (numBer - 10));
-		float num = 7f;
-		float num2 = UnityEngine.Random.RandomRange(-1f, 7f);
+		this.m_Anim.Play("Anim" + (number - 10));
+		float targetX;
+		float driftY = UnityEngine.Random.RandomRange(-1f, 7f);
 		// A mirrored bird flies to x = 28, otherwise to x = 1, with a random vertical drift
 		// between -1 and 7.
 		if (base.transform.localScale.x < 0f)
 		{
-			num = 28f;
+			targetX = 28f;
 		}
 		else
 		{
-			num = 1f;
+			targetX = 1f;
 		}
 		this.m_Renderer.sortingOrder = 10;
 		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"position",
-			new Vector3(num, base.gameObject.transform.position.y + num2, 0f),
+			new Vector3(targetX, base.gameObject.transform.position.y + driftY, 0f),
 			"speed",
 			5,
 			"delay",

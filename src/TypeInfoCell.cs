@@ -7,13 +7,13 @@ public class TypeInfoCell  {
     /// Occupied cells get distance 100, so sorting puts them after any empty cell closer than 100
     /// units.
     /// </summary>
-    public void init(int row, int col, Vector3 currnetBallPos)
+    public void init(int row, int col, Vector3 currentBallPos)
     {
         m_Row = row;
         m_Col = col;
         if (LevelManager.instance.m_CellGridArray[m_Row, m_Col].m_objectBall == null)
         {
-            m_Distance = Vector3.Distance(currnetBallPos, LevelManager.instance.m_CellGridArray[m_Row, m_Col].transform.position);
+            m_Distance = Vector3.Distance(currentBallPos, LevelManager.instance.m_CellGridArray[m_Row, m_Col].transform.position);
         }else
         {
             m_Distance = 100;
